@@ -75,6 +75,6 @@ public class ContextTests
         const string json = """["--username","${auth_player_name}"]""";
 
         Assert.Equal(["--username", "${auth_player_name}"], JsonSerializer.Deserialize(json, CmlLibJsonContext.Default.IEnumerableString));
-        Assert.Equal(json, JsonSerializer.Serialize(JsonSerializer.Deserialize(json, CmlLibJsonContext.Default.IReadOnlyCollectionString), CmlLibJsonContext.Default.IReadOnlyCollectionString));
+        Assert.Equal(json, JsonSerializer.Serialize(JsonSerializer.Deserialize(json, CmlLibJsonContext.Default.IReadOnlyCollectionString)!, CmlLibJsonContext.Default.IReadOnlyCollectionString));
     }
 }

@@ -20,7 +20,7 @@ public class VersionJsonTests
 
         var version = JsonSerializer.Deserialize(json, CmlLibJsonContext.Default.JsonVersionDTO)!;
 
-        Assert.Equal(["1.20.4-custom", "1.20.4", "release", "net.minecraft.client.main.Main"], [version.Id, version.InheritsFrom, version.Type, version.MainClass]);
+        Assert.Equal("1.20.4-custom 1.20.4 release net.minecraft.client.main.Main", $"{version.Id} {version.InheritsFrom} {version.Type} {version.MainClass}");
         Assert.Equal(620000000, version.AssetIndex!.TotalSize);
         Assert.Equal("17", version.JavaVersion!.MajorVersion);
         Assert.Equal(["client", "server"], version.Downloads!.Keys);
