@@ -31,7 +31,7 @@ namespace CmlLib.Core.Json
                 // MFileMetadataPropInit.
                 var objectInfo = new JsonObjectInfoValues<global::CmlLib.Core.Files.MFileMetadata>()
                 {
-                    ObjectCreator = static () => new global::CmlLib.Core.Files.MFileMetadata() {  },
+                    ObjectCreator = static () => new global::CmlLib.Core.Files.MFileMetadata(),
                     PropertyMetadataInitializer = _ => MFileMetadataPropInit(options),
                     ConstructorAttributeProviderFactory = static () => typeof(global::CmlLib.Core.Files.MFileMetadata).GetConstructor(global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, binder: null, global::System.Type.EmptyTypes, modifiers: null),
                     SerializeHandler = MFileMetadataSerializeHandler
@@ -255,7 +255,7 @@ namespace CmlLib.Core.Json
             {
                 var objectInfo = new JsonObjectInfoValues<global::CmlLib.Core.Files.MLogFileMetadata>()
                 {
-                    ObjectCreator = static () => new global::CmlLib.Core.Files.MLogFileMetadata() {  },
+                    ObjectCreator = static () => new global::CmlLib.Core.Files.MLogFileMetadata(),
                     PropertyMetadataInitializer = _ => MLogFileMetadataPropInit(options),
                     ConstructorAttributeProviderFactory = static () => typeof(global::CmlLib.Core.Files.MLogFileMetadata).GetConstructor(global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, binder: null, global::System.Type.EmptyTypes, modifiers: null),
                     SerializeHandler = MLogFileMetadataSerializeHandler
@@ -378,7 +378,7 @@ namespace CmlLib.Core.Json
             {
                 var objectInfo = new JsonObjectInfoValues<global::CmlLib.Core.Internals.NumberToStringConverter>()
                 {
-                    ObjectCreator = static () => new global::CmlLib.Core.Internals.NumberToStringConverter() {  },
+                    ObjectCreator = static () => new global::CmlLib.Core.Internals.NumberToStringConverter(),
                     PropertyMetadataInitializer = _ => NumberToStringConverterPropInit(options),
                     ConstructorAttributeProviderFactory = static () => typeof(global::CmlLib.Core.Internals.NumberToStringConverter).GetConstructor(global::System.Reflection.BindingFlags.Instance | global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.NonPublic, binder: null, global::System.Type.EmptyTypes, modifiers: null),
                     SerializeHandler = NumberToStringConverterSerializeHandler
